@@ -33,6 +33,8 @@ public class HomeController : MonoBehaviour
 
         SetScaleHome();
 
+        LoadAudioSetting();
+
         if (VGLib.vgLib.IsInternetConnection())
         {
             StartCoroutine(HandleSetEnableButton());

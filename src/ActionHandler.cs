@@ -1,0 +1,6 @@
+/// <summary>
+/// The clock of the action mode.
+/// </summary>
+public class ActionHandler : ClockHandler
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The clock of the arcade mode.
+/// </summary>
+public class ArcadeHandler : ClockHandler
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The clock of the challenge mode.
+/// </summary>
+public class ChallengeHandler : ClockHandler
+{
+}

@@ -1,0 +1,7 @@
+public class ComboController
+{
+    /// <summary>
+    /// True while the combo tutorial runs.
+    /// </summary>
+    public static bool instructing;
+}
