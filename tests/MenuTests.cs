@@ -1,0 +1,248 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests
+{
+    [Fact]
+    public void LoadingShowsThePanelFillsTheBarThenOpensHome()
+    {
+        Game.Launch("Loading");
+        Image bar = LoadingHandler.loading.processbar;
+        Assert.True(bar.transform.parent.parent.gameObject.activeSelf);
+        Assert.True(Game.Animator(LoadingHandler.loading.fade).GetBool("isFadeOut"));
+        List<float> fills = new List<float>();
+        for (int frame = 0; frame < 150 && Engine.sceneName == "Loading"; frame++)
+        {
+            Engine.Frame();
+            fills.Add(bar.fillAmount);
+        }
+        Assert.Contains(0.6f, fills);
+        Assert.Equal(1f, fills[fills.Count - 1]);
+        Assert.Equal("Home", Engine.sceneName);
+        Assert.NotNull(LoadingHandler.loading);
+    }
+
+    [Fact]
+    public void MenuAsksForTheBannerPlaysHomeMusicAndLogsTheScreen()
+    {
+        Game.Launch("Home");
+        Assert.True(Game.Logged("Admob: show banner asked"));
+        Assert.True(Game.Logged("Audio Music plays music_home"));
+        Assert.True(Game.Logged("VGLib: screen \"Home Screen\" logged"));
+        Program.Execute("click MenuController.HandleMoreApp");
+        Assert.True(Game.Logged("VGAds: smart more apps asked"));
+    }
+
+    [Fact]
+    public void StartupStatusMovesOncePerLaunchAndStaysAtMore()
+    {
+        string[] expected = { MenuController.STARTUP_APP_STATUS_FIRST, MenuController.STARTUP_APP_STATUS_MORE, MenuController.STARTUP_APP_STATUS_MORE };
+        PlayerPrefs.DeleteAll();
+        foreach (string status in expected)
+        {
+            Game.Launch("Home", true);
+            Assert.Equal(status, PlayerPrefs.GetString(MenuController.STARTUP_APP_STATUS_KEY, ""));
+        }
+        PlayerPrefs.DeleteAll();
+        Game.Launch("Home", true);
+        Program.Execute("click MenuController.GotoHome");
+        Engine.Frame();
+        Application.LoadLevel("Home");
+        Engine.Run(0.1f);
+        Assert.Equal(MenuController.STARTUP_APP_STATUS_FIRST, PlayerPrefs.GetString(MenuController.STARTUP_APP_STATUS_KEY, ""));
+    }
+
+    [Fact]
+    public void MenuScalesToA768x1024Screen()
+    {
+        Game.Launch("Home", false, 768, 1024);
+        float ratio = 1024f / 768f / (854f / 480f);
+        MenuController menu = Game.Find<MenuController>();
+        foreach (GameObject part in new[] { menu.top, menu.menuBar, menu.bottom })
+        {
+            Assert.Equal(ratio, part.transform.localScale.x, 4);
+            Assert.Equal(ratio, part.transform.localScale.z, 4);
+        }
+    }
+
+    [Fact]
+    public void FreeCoinButtonShowsOnlyOnceAVideoIsReady()
+    {
+        Game.Launch("Home");
+        GameObject button = Game.Find<MenuController>().getCoinBtn;
+        VGLib.vgLib.rewardInfo.video_reward.coin = 10;
+        Engine.Run(2f);
+        Assert.False(button.activeSelf);
+        Vungle.SetAdvertAvailableForTest(true);
+        Engine.Run(1.1f);
+        Assert.Equal(VGLib.vgLib.IsInternetConnection(), button.activeSelf);
+    }
+
+    [Theory]
+    [InlineData("GotoHome", "PreHome")]
+    [InlineData("GotoMaps", "Map")]
+    public void MenuButtonsOpenTheirScenes(string method, string scene)
+    {
+        Game.Launch("Home");
+        Program.Execute("click MenuController." + method);
+        Engine.Frame();
+        Assert.Equal(scene, Engine.sceneName);
+    }
+
+    [Fact]
+    public void MapButtonsStoreTheModeMoveTheButtonsOutThenOpenTheMap()
+    {
+        Game.Launch("Home");
+        MenuController menu = Game.Find<MenuController>();
+        menu.menuBtns[0].SetActive(false);
+        Program.Execute("click MenuController.GotoPuzzleMap");
+        Assert.Equal(CameraMovement.PUZZLE, CameraMovement.GAME_MODE);
+        Assert.True(Game.Animator(menu.menuBtns[1]).GetBool("moveOut"));
+        Assert.False(Game.Animator(menu.menuBtns[0]).GetBool("moveOut"));
+        Engine.Run(0.4f);
+        Assert.Equal("Home", Engine.sceneName);
+        Engine.Run(0.2f);
+        Assert.Equal("MapScene", Engine.sceneName);
+        Engine.Frame();
+        Assert.True(Game.Logged("Audio Music plays music_map"));
+    }
+
+    [Theory]
+    [InlineData("PlayChallengeGame", "CHALLENGE", "1_Level0")]
+    [InlineData("PlayActionGame", "ACTION", "0_Level0")]
+    public void LevelButtonsStoreModeAndMapThenLoadTheLevel(string method, string mode, string map)
+    {
+        Game.Launch("Home");
+        Program.Execute("click MenuController." + method);
+        Assert.Equal(mode, InitGamePlay.GAME_MODE);
+        Assert.Equal(map, InitGamePlay.MAP_FILE_NAME);
+        Engine.Run(0.6f);
+        Assert.True(LoadingHandler.loading.processbar.transform.parent.parent.gameObject.activeSelf);
+        Engine.Run(1f);
+        Assert.Equal("GamePlay", Engine.sceneName);
+        Assert.True(GamePlayController.isPlay);
+    }
+
+    [Fact]
+    public void PreHomeScalesItsPartsToA768x1024Screen()
+    {
+        Game.Launch("PreHome", false, 768, 1024);
+        float ratio = 1024f / 768f / (854f / 480f);
+        HomeController home = Game.Find<HomeController>();
+        Assert.Equal(ratio, home.title.transform.localScale.y, 4);
+        Assert.Equal(1f, home.menuBar.transform.localScale.z);
+        Assert.Equal(1.5f / ratio, home.bottom.transform.localPosition.x, 4);
+        Assert.True(Game.Logged("Audio Music plays music_home"));
+    }
+
+    [Fact]
+    public void PreHomeAppliesTheSavedAudioSetting()
+    {
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetString(AudioSetting.MUSIC, AudioSetting.OFF_STATE);
+        PlayerPrefs.SetString(AudioSetting.SOUND, "ON");
+        Game.Launch("PreHome", true);
+        Assert.True(Game.Logged("Audio Music plays music_home muted"));
+        Assert.False(SoundController.sound.audioSource.mute);
+    }
+
+    [Fact]
+    public void PreHomeShowsTheCoinGroupOfAPayingVideoAndGoesHome()
+    {
+        Game.Launch("PreHome");
+        HomeController home = Game.Find<HomeController>();
+        Vungle.SetAdvertAvailableForTest(true);
+        VGLib.vgLib.rewardInfo.video_reward.coin = 10;
+        Engine.Run(1.1f);
+        bool online = VGLib.vgLib.IsInternetConnection();
+        Assert.Equal(online, home.group1.activeSelf);
+        Assert.Equal(!online, home.group2.activeSelf);
+
+        Game.Launch("PreHome");
+        Engine.Run(31f);
+        Assert.False(Game.Find<HomeController>().group1.activeSelf);
+        Assert.True(Game.Find<HomeController>().group2.activeSelf);
+        Program.Execute("click HomeController.HandleMoreApp");
+        Assert.True(Game.Logged("VGAds: more apps asked"));
+        Program.Execute("click HomeController.GotoHome");
+        Engine.Frame();
+        Assert.Equal("Home", Engine.sceneName);
+    }
+
+    [Fact]
+    public void MusicKeepsOneInstanceAndPlaysItsClips()
+    {
+        Game.Launch("Loading");
+        MusicController music = MusicController.music;
+        Engine.LoadScene("Home");
+        Assert.Same(music, MusicController.music);
+        music.MusicOff();
+        music.PlayOnMap();
+        Assert.True(Game.Logged("plays music_map muted"));
+        music.MusicOn();
+        music.PlayOnGamePlay();
+        Assert.NotEqual("music_home", music.audioSource.clip.name);
+        music.SetVolumn(0.5f);
+        Assert.Equal(0.5f, music.audioSource.volume);
+    }
+
+    [Fact]
+    public void SoundEffectsPlayTheirClips()
+    {
+        Game.Launch("Loading");
+        SoundController sound = SoundController.sound;
+        Engine.LoadScene("Home");
+        Assert.Same(sound, SoundController.sound);
+        string[] pairs =
+        {
+            "Click click", "WrongSwap swap_wrong", "MatchSwap swap_match2", "MatchSwap swap_match3", "MatchSwap swap_match1",
+            "Hammer eat_hammer", "ExplodeBoom eat_boom", "ExlodedThunder eat_thunder", "FireMagic eat_magic",
+            "ResolveImpediment eat_impediment", "GetCoin eat_coin", "GetTime eat_time", "DoubleScore eat_double_score",
+            "GetCookie eat_cookie", "GetGift eat_gift", "CatchAnimal eat_animal", "CreateMagicItem create_magic",
+            "CreateCookie create_cookie", "CreateAnimal create_animal", "FirePointerMove pointer_move",
+            "FirePointerTime pointer_time", "LevelCompleteVoice level_complete_voice", "LevelComplete level_complete",
+            "LevelFailVoice level_fail_voice", "LevelFail level_fail", "NotifyLetGo let_go", "NotifyStarUp star_up",
+            "NotifyMagicTime magic_time", "NotifyCompleteTargetVoice complete_target_voice",
+            "NotifyCompleteTarget complete_target", "NotifyMission mission",
+        };
+        foreach (string pair in pairs)
+        {
+            string[] parts = pair.Split(' ');
+            Engine.log.Clear();
+            typeof(SoundController).GetMethod(parts[0]).Invoke(sound, null);
+            Assert.Equal(new[] { "Audio Sound plays " + parts[1] }, Engine.log);
+        }
+        sound.SoundOff();
+        sound.Click();
+        Assert.True(Game.Logged("plays click muted"));
+    }
+
+    [Fact]
+    public void CustomToggleCallsItsListeners()
+    {
+        CustomToggle toggle = new GameObject("Toggle").AddComponent<CustomToggle>();
+        int calls = 0;
+        toggle.OnClick = new CustomToggle.myToggleEvent();
+        toggle.OnClick.AddListener(() => calls++);
+        toggle.OnClick.AddListener(() => calls += 10);
+        toggle.OnClick.Invoke();
+        Assert.Equal(11, calls);
+    }
+
+    [Fact]
+    public void LoadingTopKeepsOneInstanceAndShowsTheSpiders()
+    {
+        Game.Launch("Home");
+        LoadingTopController first = LoadingTopController.loadingTop;
+        GameObject copy = new GameObject("Copy");
+        copy.AddComponent<LoadingTopController>();
+        Assert.True(copy == null);
+        Assert.Same(first, LoadingTopController.loadingTop);
+        Program.Execute("click LoadingTopController.EnalbeLoadingTop");
+        Assert.True(first.spiders.activeSelf);
+        Program.Execute("click LoadingTopController.DisableLoadingTop");
+        Assert.False(first.spiders.activeSelf);
+    }
+}
