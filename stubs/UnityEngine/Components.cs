@@ -91,7 +91,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            Debug.Log("Audio " + gameObject.name + " plays " + clip.name + (mute ? " muted" : ""));
+            PlayOneShot(clip);
         }
 
         public void PlayOneShot(AudioClip oneShot)
