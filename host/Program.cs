@@ -201,14 +201,16 @@ public static class Program
             .Select(tag => Prefab("Item_" + tag, tag, 3)).ToArray();
 
         new GameObject("FPS").AddComponent<fpsdisplay1>().textui = Obj("FPSText", null, -2f, 6f).AddComponent<Text>();
-        GameObject dialogParticles = new GameObject("DialogParticles");
-        dialogParticles.AddComponent<ParticleSystem>();
-        dialogParticles.AddComponent<Renderer>();
-        dialogParticles.AddComponent<ParticleSystemDialog>();
-        GameObject itemParticles = new GameObject("ItemParticles");
-        itemParticles.AddComponent<ParticleSystem>();
-        itemParticles.AddComponent<Renderer>();
-        itemParticles.AddComponent<ParticleSystemItem>();
+        Particles<ParticleSystemDialog>("DialogParticles");
+        Particles<ParticleSystemItem>("ItemParticles");
+    }
+
+    static void Particles<T>(string name) where T : MonoBehaviour, new()
+    {
+        GameObject particles = new GameObject(name);
+        particles.AddComponent<ParticleSystem>();
+        particles.AddComponent<Renderer>();
+        particles.AddComponent<T>();
     }
 
     /// <summary>
