@@ -109,8 +109,7 @@ public static class Program
         menu.top = Obj("Top", null, 0f, 4f);
         menu.menuBar = Obj("MenuBar", null, 0f, 0f);
         menu.bottom = Obj("Bottom", null, 0f, -4f);
-        menu.getCoinBtn = Obj("GetCoinButton", menu.top.transform, 1.5f, 0f);
-        menu.getCoinBtn.SetActive(false);
+        menu.getCoinBtn = Obj("GetCoinButton", menu.top.transform, 1.5f, 0f, false);
         menu.menuBtns = new[] { "ArcadeButton", "PuzzleButton", "ChallengeButton", "ActionButton", "HomeButton" }
             .Select((name, i) => Obj(name, menu.menuBar.transform, 0f, 2f - i)).ToArray();
         foreach (GameObject button in menu.menuBtns)
@@ -121,8 +120,7 @@ public static class Program
         menu.vGAdsController = new GameObject("VGAdsController").AddComponent<VGAdsController>();
 
         LoadingTopController loadingTop = new GameObject("LoadingTop").AddComponent<LoadingTopController>();
-        loadingTop.spiders = Obj("Spiders", loadingTop.transform, 0f, 3f);
-        loadingTop.spiders.SetActive(false);
+        loadingTop.spiders = Obj("Spiders", loadingTop.transform, 0f, 3f, false);
     }
 
     static void BuildPreHome()
@@ -132,12 +130,10 @@ public static class Program
         home.title = Obj("Title", null, 0f, 3f);
         home.menuBar = Obj("MenuBar", null, 0f, 0f);
         home.bottom = Obj("Bottom", null, 1.5f, -4f);
-        home.group1 = Obj("CoinGroup1", home.bottom.transform, 0f, 0f);
+        home.group1 = Obj("CoinGroup1", home.bottom.transform, 0f, 0f, false);
         home.group2 = Obj("CoinGroup2", home.bottom.transform, 0f, 0f);
-        home.group1.SetActive(false);
         home.btnFacebookLogin = Obj("FacebookLogin", home.menuBar.transform, 0f, -1f);
-        home.btnFacebookLogout = Obj("FacebookLogout", home.menuBar.transform, 0f, -1f);
-        home.btnFacebookLogout.SetActive(false);
+        home.btnFacebookLogout = Obj("FacebookLogout", home.menuBar.transform, 0f, -1f, false);
         home.vGAdsController = new GameObject("VGAdsController").AddComponent<VGAdsController>();
     }
 

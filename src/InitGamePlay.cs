@@ -77,7 +77,6 @@ public class InitGamePlay : MonoBehaviour
                 string cellType = token == "-" ? Cell.vacancy : tokens[j].EndsWith("**") ? Cell.platex2 : tokens[j].EndsWith("*") ? Cell.plate : Cell.normal;
                 Vector3 position = new Vector3((j - (col - 1) / 2f) * cellSize, ((row - 1) / 2f - i) * cellSize, 0f);
                 CellEventHandler.cellMatrix[i, j] = new Cell(cellType);
-                ItemEventHandler.itemMatrix[i, j] = new Cookie(Cookie.empty, null);
 
                 GameObject cellObj = (GameObject)Instantiate(cellPrefab, position, Quaternion.identity);
                 SpriteRenderer cellRenderer = cellObj.GetComponent<SpriteRenderer>();
@@ -85,10 +84,7 @@ public class InitGamePlay : MonoBehaviour
                 cellRenderer.sortingOrder = cellType == Cell.plate || cellType == Cell.platex2 ? 1 : 0;
                 CellEventHandler.cellMatrix[i, j].SetGameObject(cellObj);
 
-                if (cellType != Cell.vacancy)
-                {
-                    ItemEventHandler.itemMatrix[i, j] = CreateItem(token, position);
-                }
+                ItemEventHandler.itemMatrix[i, j] = cellType == Cell.vacancy ? new Cookie(Cookie.empty, null) : CreateItem(token, position);
             }
         }
         CellHandler.SetCellBorders(CellEventHandler.cellMatrix);
