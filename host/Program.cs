@@ -140,6 +140,7 @@ public static class Program
     static void BuildMapScene()
     {
         AddAudio();
+        AddLoading();
         new GameObject("Map").AddComponent<CameraMovement>();
     }
 

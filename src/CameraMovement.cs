@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The map scene. The menu stores the map's mode before loading it.
+/// The map scene. The menu stores the map's mode before loading it, and a level button starts
+/// that level in the stored mode.
 /// </summary>
 public class CameraMovement : MonoBehaviour
 {
@@ -17,5 +18,16 @@ public class CameraMovement : MonoBehaviour
     void Start()
     {
         MusicController.music.PlayOnMap();
+    }
+
+    /// <summary>
+    /// A level button's OnClick: stores the mode and the level's map file, then opens GamePlay
+    /// through the loading bar.
+    /// </summary>
+    public void PlayLevel(int level)
+    {
+        InitGamePlay.SetGameMode(GAME_MODE);
+        InitGamePlay.SetMapFileName("Level" + level);
+        StartCoroutine(LoadingHandler.loading.HandleLoading("GamePlay", 0.2f));
     }
 }

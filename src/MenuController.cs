@@ -89,7 +89,7 @@ public class MenuController : MonoBehaviour {
     {
         Debug.Log("GotoMaps...");
 
-        Application.LoadLevel("Map");
+        Application.LoadLevel("MapScene");
 
     }
 

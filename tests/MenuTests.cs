@@ -82,7 +82,7 @@ public class MenuTests
 
     [Theory]
     [InlineData("GotoHome", "PreHome")]
-    [InlineData("GotoMaps", "Map")]
+    [InlineData("GotoMaps", "MapScene")]
     public void MenuButtonsOpenTheirScenes(string method, string scene)
     {
         Game.Launch("Home");
@@ -107,6 +107,24 @@ public class MenuTests
         Assert.Equal("MapScene", Engine.sceneName);
         Engine.Frame();
         Assert.True(Game.Logged("Audio Music plays music_map"));
+    }
+
+    [Fact]
+    public void MapLevelButtonStartsThatLevelInTheStoredMode()
+    {
+        InitGamePlay.SetGameMode(InitGamePlay.CHALLENGE);
+        Game.Launch("Home");
+        Program.Execute("click MenuController.GotoArcadeMap");
+        Engine.Run(0.6f);
+        Assert.Equal("MapScene", Engine.sceneName);
+        Program.Execute("click CameraMovement.PlayLevel 2");
+        Assert.Equal("Level2", InitGamePlay.MAP_FILE_NAME);
+        Engine.Run(1f);
+        Assert.Equal("GamePlay", Engine.sceneName);
+        Assert.Equal(InitGamePlay.ARCADE, InitGamePlay.GAME_MODE);
+        Assert.Equal(2, InitGamePlay.levelConf.level);
+        Assert.Equal("topbar_arcade", Game.Find<TopbarController>().topbarBg.sprite.name);
+        Assert.True(PopupController.popup.instructionDlgs[1].activeSelf);
     }
 
     [Theory]
