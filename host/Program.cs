@@ -67,7 +67,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Calls a public method of the active component of that type, as a button's OnClick does.
+    /// Calls a public method of the active component of that type, as a button's OnClick does; a
+    /// GameObject argument names an active GameObject of the loaded scene.
     /// </summary>
     private static void Click(string target, string arg)
     {
@@ -80,8 +81,11 @@ public static class Program
             Console.WriteLine("error: no " + target + " in scene " + Engine.sceneName);
             return;
         }
+        Type type = arg == null ? null : method.GetParameters()[0].ParameterType;
         object[] values = arg == null ? new object[0]
-            : new[] { Convert.ChangeType(arg, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            : type == typeof(GameObject) ? new object[] { Engine.ActiveObjects().FirstOrDefault(o => o.name == arg)
+                ?? throw new ArgumentException("no GameObject " + arg + " in scene " + Engine.sceneName) }
+            : new[] { Convert.ChangeType(arg, type, CultureInfo.InvariantCulture) };
         method.Invoke(component, values);
     }
 
