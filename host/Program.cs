@@ -16,6 +16,7 @@ public static class Program
         Screen.width = args.Length > 1 ? int.Parse(args[0]) : 480;
         Screen.height = args.Length > 1 ? int.Parse(args[1]) : 854;
         PlayerPrefs.Load(Path.Combine(AppContext.BaseDirectory, "playerprefs.txt"));
+        VGLib.vgLib.LoadSettings(Path.Combine(AppContext.BaseDirectory, "remote_settings.txt"));
         RegisterScenes();
         Engine.LoadScene("Loading");
         string line;

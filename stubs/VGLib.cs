@@ -1,7 +1,9 @@
-// Plain stand-in for the maker's service library: logs what would be sent, fetches no remote
-// setting (they stay empty until something sets them) and checks the machine's own network state.
+// Plain stand-in for the maker's service library: logs what would be sent, reads the remote
+// settings from a local file in place of the maker's settings server (they stay empty without
+// it) and checks the machine's own network state.
 using System;
 using System.Collections;
+using System.IO;
 using System.Net.NetworkInformation;
 using UnityEngine;
 
@@ -31,6 +33,34 @@ public class VGLib
     public class VideoReward
     {
         public int coin;
+    }
+
+    /// <summary>
+    /// Not the maker's: reads the remote values the game uses from key=value lines (RateURL,
+    /// rate_condition, video_reward.coin); no file, or a key missing, leaves that value as it is.
+    /// </summary>
+    public void LoadSettings(string path)
+    {
+        if (!File.Exists(path))
+        {
+            return;
+        }
+        foreach (string line in File.ReadAllLines(path))
+        {
+            string[] parts = line.Split('=', 2);
+            switch (parts[0].Trim())
+            {
+                case "RateURL":
+                    RateURL = parts[1].Trim();
+                    break;
+                case "rate_condition":
+                    dataInfo.number_level_passed_to_rate.rate_condition = parts[1].Trim();
+                    break;
+                case "video_reward.coin":
+                    rewardInfo.video_reward.coin = int.Parse(parts[1]);
+                    break;
+            }
+        }
     }
 
     public bool IsInternetConnection()
