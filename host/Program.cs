@@ -137,8 +137,6 @@ public static class Program
         home.bottom = Obj("Bottom", null, 1.5f, -4f);
         home.group1 = Obj("CoinGroup1", home.bottom.transform, 0f, 0f, false);
         home.group2 = Obj("CoinGroup2", home.bottom.transform, 0f, 0f);
-        home.btnFacebookLogin = Obj("FacebookLogin", home.menuBar.transform, 0f, -1f);
-        home.btnFacebookLogout = Obj("FacebookLogout", home.menuBar.transform, 0f, -1f, false);
         home.vGAdsController = new GameObject("VGAdsController").AddComponent<VGAdsController>();
     }
 
@@ -181,8 +179,6 @@ public static class Program
         game.gameCompleteDlg.AddComponent<WinUI>().levelText = Obj("LevelText", game.gameCompleteDlg.transform, 0f, 1f).AddComponent<Text>();
         game.chefWinPrefab = Prefab("ChefWin", "Untagged", 0);
         game.chefFailPrefab = Prefab("ChefFail", "Untagged", 0);
-        game.cartController = new GameObject("Cart").AddComponent<CartController>();
-        game.imageGame = new Texture2D { name = "share_image" };
 
         TopbarController topbar = new GameObject("TopbarController").AddComponent<TopbarController>();
         topbar.topbarBgSources = new[] { new Sprite { name = "topbar_arcade" }, new Sprite { name = "topbar_puzzle" } };

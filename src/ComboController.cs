@@ -1,7 +1,7 @@
 public class ComboController
 {
     /// <summary>
-    /// True while the combo tutorial runs.
+    /// Read by the pause guard, which refuses Escape while it is true.
     /// </summary>
     public static bool instructing;
 }

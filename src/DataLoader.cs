@@ -1,7 +1,7 @@
 public class DataLoader
 {
     /// <summary>
-    /// Read by the map: true when it opens after a level, to show its popup.
+    /// Set before the map opens: false from the menu, true after a level.
     /// </summary>
     public static bool hasPopup;
 }

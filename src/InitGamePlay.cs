@@ -3,8 +3,8 @@ using mellania.models;
 using UnityEngine;
 
 /// <summary>
-/// The level start: reads the map file the menu stored, for the stored mode, builds the cell and
-/// piece boards, and begins play.
+/// The level start: reads the map file the menu or the map stored, builds the cell and piece
+/// boards, and begins play.
 /// </summary>
 public class InitGamePlay : MonoBehaviour
 {

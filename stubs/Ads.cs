@@ -2,21 +2,14 @@
 // the maker's VGAdsController): no ad network is reached and no ad is ever shown here; each
 // request writes a log line saying what was asked.
 using UnityEngine;
-using GoogleMobileAds.Api;
 
 namespace GoogleMobileAds.Api
 {
     /// <summary>
-    /// An ad request of one format; nothing sends it.
+    /// Only so the namespace the scripts use has a type.
     /// </summary>
     public class AdRequest
     {
-        public readonly string format;
-
-        public AdRequest(string format)
-        {
-            this.format = format;
-        }
     }
 }
 
@@ -26,22 +19,17 @@ public class AdmobSetting
 
     public void showBanner()
     {
-        Ask(new AdRequest("banner"), "show");
+        Debug.Log("Admob: show banner asked (no ad here)");
     }
 
     public void showinterstitial()
     {
-        Ask(new AdRequest("interstitial"), "show");
+        Debug.Log("Admob: show interstitial asked (no ad here)");
     }
 
     public void reqestInterstitial()
     {
-        Ask(new AdRequest("interstitial"), "load");
-    }
-
-    private void Ask(AdRequest request, string what)
-    {
-        Debug.Log("Admob: " + what + " " + request.format + " asked (no ad here)");
+        Debug.Log("Admob: load interstitial asked (no ad here)");
     }
 }
 

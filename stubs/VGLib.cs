@@ -14,6 +14,7 @@ public class VGLib
     public DataInfo dataInfo = new DataInfo();
     public RewardInfo rewardInfo = new RewardInfo();
     public string RateURL = "";
+    private static bool onlineForTest;
 
     public class DataInfo
     {
@@ -65,7 +66,15 @@ public class VGLib
 
     public bool IsInternetConnection()
     {
-        return NetworkInterface.GetIsNetworkAvailable();
+        return onlineForTest || NetworkInterface.GetIsNetworkAvailable();
+    }
+
+    /// <summary>
+    /// Only for a test's own call: answers online whatever the machine's network state.
+    /// </summary>
+    internal static void SetOnlineForTest(bool online)
+    {
+        onlineForTest = online;
     }
 
     public void SendLogScreen(string screenName)
@@ -80,7 +89,7 @@ public class VGLib
 
     /// <summary>
     /// Checks about once a second, up to seconds tries, for a ready video; then shows the button
-    /// when one is ready and the reward pays coins, hides it otherwise, and calls the callback.
+    /// when one is ready and the reward pays coins, and hides it otherwise.
     /// </summary>
     public IEnumerator HandleSetEnableGetFreeCoinButton(GameObject button, int seconds, Action callback)
     {
@@ -91,9 +100,5 @@ public class VGLib
             yield return new WaitForSeconds(1f);
         }
         button.SetActive(Vungle.isAdvertAvailable() && rewardInfo.video_reward.coin > 0);
-        if (callback != null)
-        {
-            callback();
-        }
     }
 }

@@ -11,9 +11,10 @@ using Xunit;
 static class Game
 {
     /// <summary>
-    /// A new launch on the named scene, run for one frame; prefs are cleared unless kept.
+    /// A new launch on the named scene, run for one frame; prefs are cleared unless kept, and
+    /// online answers online whatever the machine's network state.
     /// </summary>
-    public static void Launch(string scene, bool keepPrefs = false, int width = 480, int height = 854)
+    public static void Launch(string scene, bool keepPrefs = false, int width = 480, int height = 854, bool online = false)
     {
         Engine.Reset();
         if (!keepPrefs)
@@ -27,6 +28,7 @@ static class Game
         ItemEventHandler.reseting = false;
         VGLib.vgLib = new VGLib();
         Vungle.SetAdvertAvailableForTest(false);
+        VGLib.SetOnlineForTest(online);
         Program.RegisterScenes();
         Engine.LoadScene(scene);
         Engine.Frame();

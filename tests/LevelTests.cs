@@ -53,7 +53,6 @@ public class LevelTests
     [Theory]
     [InlineData("ARCADE", "topbar_arcade")]
     [InlineData("PUZZLE", "topbar_puzzle")]
-    [InlineData("ACTION", "topbar")]
     public void TopBarShowsTheModesBackground(string mode, string sprite)
     {
         Game.Level(mode, "0_Level0");

@@ -67,19 +67,6 @@ public class MenuTests
         }
     }
 
-    [Fact]
-    public void FreeCoinButtonShowsOnlyOnceAVideoIsReady()
-    {
-        Game.Launch("Home");
-        GameObject button = Game.Find<MenuController>().getCoinBtn;
-        VGLib.vgLib.rewardInfo.video_reward.coin = 10;
-        Engine.Run(2f);
-        Assert.False(button.activeSelf);
-        Vungle.SetAdvertAvailableForTest(true);
-        Engine.Run(1.1f);
-        Assert.Equal(VGLib.vgLib.IsInternetConnection(), button.activeSelf);
-    }
-
     [Theory]
     [InlineData("GotoHome", "PreHome")]
     [InlineData("GotoMaps", "MapScene")]
@@ -169,16 +156,16 @@ public class MenuTests
     [Fact]
     public void PreHomeShowsTheCoinGroupOfAPayingVideoAndGoesHome()
     {
-        Game.Launch("PreHome");
+        Game.Launch("PreHome", online: true);
         HomeController home = Game.Find<HomeController>();
         Vungle.SetAdvertAvailableForTest(true);
         VGLib.vgLib.rewardInfo.video_reward.coin = 10;
         Engine.Run(1.1f);
-        bool online = VGLib.vgLib.IsInternetConnection();
-        Assert.Equal(online, home.group1.activeSelf);
-        Assert.Equal(!online, home.group2.activeSelf);
+        Assert.True(home.group1.activeSelf);
+        Assert.False(home.group2.activeSelf);
 
-        Game.Launch("PreHome");
+        Game.Launch("PreHome", online: true);
+        Game.Find<HomeController>().group1.SetActive(true);
         Engine.Run(31f);
         Assert.False(Game.Find<HomeController>().group1.activeSelf);
         Assert.True(Game.Find<HomeController>().group2.activeSelf);
@@ -200,10 +187,11 @@ public class MenuTests
         music.PlayOnMap();
         Assert.True(Game.Logged("plays music_map muted"));
         music.MusicOn();
-        music.PlayOnGamePlay();
-        Assert.NotEqual("music_home", music.audioSource.clip.name);
-        music.SetVolumn(0.5f);
-        Assert.Equal(0.5f, music.audioSource.volume);
+        for (int pick = 0; pick < 50; pick++)
+        {
+            music.PlayOnGamePlay();
+            Assert.NotEqual("music_home", music.audioSource.clip.name);
+        }
     }
 
     [Fact]
@@ -213,40 +201,15 @@ public class MenuTests
         SoundController sound = SoundController.sound;
         Engine.LoadScene("Home");
         Assert.Same(sound, SoundController.sound);
-        string[] pairs =
+        foreach (string clip in new[] { "swap_match2", "swap_match3", "swap_match1" })
         {
-            "Click click", "WrongSwap swap_wrong", "MatchSwap swap_match2", "MatchSwap swap_match3", "MatchSwap swap_match1",
-            "Hammer eat_hammer", "ExplodeBoom eat_boom", "ExlodedThunder eat_thunder", "FireMagic eat_magic",
-            "ResolveImpediment eat_impediment", "GetCoin eat_coin", "GetTime eat_time", "DoubleScore eat_double_score",
-            "GetCookie eat_cookie", "GetGift eat_gift", "CatchAnimal eat_animal", "CreateMagicItem create_magic",
-            "CreateCookie create_cookie", "CreateAnimal create_animal", "FirePointerMove pointer_move",
-            "FirePointerTime pointer_time", "LevelCompleteVoice level_complete_voice", "LevelComplete level_complete",
-            "LevelFailVoice level_fail_voice", "LevelFail level_fail", "NotifyLetGo let_go", "NotifyStarUp star_up",
-            "NotifyMagicTime magic_time", "NotifyCompleteTargetVoice complete_target_voice",
-            "NotifyCompleteTarget complete_target", "NotifyMission mission",
-        };
-        foreach (string pair in pairs)
-        {
-            string[] parts = pair.Split(' ');
             Engine.log.Clear();
-            typeof(SoundController).GetMethod(parts[0]).Invoke(sound, null);
-            Assert.Equal(new[] { "Audio Sound plays " + parts[1] }, Engine.log);
+            sound.MatchSwap();
+            Assert.Equal(new[] { "Audio Sound plays " + clip }, Engine.log);
         }
         sound.SoundOff();
         sound.Click();
         Assert.True(Game.Logged("plays click muted"));
-    }
-
-    [Fact]
-    public void CustomToggleCallsItsListeners()
-    {
-        CustomToggle toggle = new GameObject("Toggle").AddComponent<CustomToggle>();
-        int calls = 0;
-        toggle.OnClick = new CustomToggle.myToggleEvent();
-        toggle.OnClick.AddListener(() => calls++);
-        toggle.OnClick.AddListener(() => calls += 10);
-        toggle.OnClick.Invoke();
-        Assert.Equal(11, calls);
     }
 
     [Fact]

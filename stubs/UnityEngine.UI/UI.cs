@@ -1,6 +1,5 @@
 // Plain stand-in for Unity's UI and event packages: Image, Text and UnityEvent, holding state for
 // the stand-in renderer.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine.UI
@@ -29,23 +28,10 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
+    /// <summary>
+    /// Only the type CustomToggle's Inspector event derives from; nothing here invokes it.
+    /// </summary>
     public class UnityEvent
     {
-        private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            listeners.Add(call);
-        }
-
-        public void Invoke()
-        {
-            foreach (UnityAction listener in listeners.ToArray())
-            {
-                listener();
-            }
-        }
     }
 }

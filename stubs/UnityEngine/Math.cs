@@ -50,11 +50,6 @@ namespace UnityEngine
             return new Vector2(v.x, v.y);
         }
 
-        public static implicit operator Vector3(Vector2 v)
-        {
-            return new Vector3(v.x, v.y, 0f);
-        }
-
         /// <summary>
         /// The point a fraction t of the way from a to b, t kept within 0 and 1.
         /// </summary>

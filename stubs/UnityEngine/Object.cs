@@ -78,26 +78,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Destroys at once: a GameObject goes with its children, components and coroutines.
+        /// Destroys a GameObject at once, with its children, components and coroutines.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.Detach();
-                gameObject.MarkDestroyed();
-            }
-            else if (obj is Component component)
-            {
-                component.destroyed = true;
-                component.gameObject.components.Remove(component);
-            }
+            GameObject gameObject = (GameObject)obj;
+            gameObject.Detach();
+            gameObject.MarkDestroyed();
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject gameObject = target as GameObject ?? ((Component)target).gameObject;
-            gameObject.persistent = true;
+            ((GameObject)target).persistent = true;
         }
     }
 
@@ -259,7 +251,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentTransform; }
-            set { SetParent(value); }
         }
 
         /// <summary>
@@ -379,7 +370,6 @@ namespace UnityEngine
     {
         public float progress;
         public bool allowSceneActivation = true;
-        public bool isDone;
         internal readonly string sceneName;
 
         internal AsyncOperation(string sceneName)

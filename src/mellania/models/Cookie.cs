@@ -24,7 +24,6 @@ namespace mellania.models
         {
             this.itemType = itemType;
             this.gameObject = gameObject;
-            disableSelect = gameObject == null;
         }
 
         public string GetItemType()
@@ -63,7 +62,7 @@ namespace mellania.models
         /// </summary>
         public bool GetSelected()
         {
-            return disableSelect;
+            return gameObject == null || disableSelect;
         }
 
         public void DisableSelect(bool val)
