@@ -1505,7 +1505,7 @@ public class SupportController : MonoBehaviour
     /// <summary>
     /// Closes the cookie-star tutorial when Update sees the "0" button released. The first
     /// Cookie.cookie piece goes back to order 5, above normal pieces at 3, rather than to the
-    /// normal item order.
+    /// normal item order, and the raised-cell list is emptied.
     /// </summary>
     private void HideInstructMoveMellaNia()
     {
@@ -1524,6 +1524,7 @@ public class SupportController : MonoBehaviour
                             instructing = false;
                             instructingMoveMellaNia = false;
                             UnDisplayItemOnBlur(i, j, orderLayerMellaNia);
+                            instructedItemList.Clear();
                             PopupController.popup.HideInstruction();
                             break;
                         }
