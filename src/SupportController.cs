@@ -604,7 +604,7 @@ public class SupportController : MonoBehaviour
             matchCol = lastColIndex - firstColIndex - 1;
 
             //base on match: match level to display item on blur
-            if (match == 6)
+            if (match == MATCH6_INDEX)
             {
                 if (matchRow >= 3 && matchCol >= 3)
                 {//star shape
@@ -622,7 +622,7 @@ public class SupportController : MonoBehaviour
                 }
                 return false;
             }
-            else if (match == 5)
+            else if (match == MATCH5_INDEX)
             {
                 if (matchRow >= 5)
                 {
@@ -642,7 +642,7 @@ public class SupportController : MonoBehaviour
                 }
                 return false;
             }
-            else if (match == 4)
+            else if (match == MATCH4_INDEX)
             {
                 if (matchRow == 4)
                 {
@@ -662,7 +662,7 @@ public class SupportController : MonoBehaviour
                 }
                 return false;
             }
-            else if (match == 3)
+            else if (match == MATCH3_INDEX)
             {
                 if (matchRow == 3)
                 {
